@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class Music : MonoBehaviour
+{
+
+    public AudioClip musicClip;
+    public AudioSource musicAudioSource;
+    public AudioSource vfxAudioSource;
+
+    public AudioClip push;
+
+    public AudioClip youwin;
+    public AudioClip youlose;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        musicAudioSource.clip = musicClip;
+        musicAudioSource.loop = true;
+        musicAudioSource.Play();
+    }
+
+    public void PlaySFX(AudioClip a)
+    {
+        vfxAudioSource.clip = a;
+        // PlayOneShot lets clips overlap, so a new effect does not cut off the one before it.
+        vfxAudioSource.PlayOneShot(a);
+    }
+}
