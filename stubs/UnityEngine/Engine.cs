@@ -12,20 +12,22 @@ public static class Engine
     public const float FrameTime = 0.02f;
 
     internal static readonly List<GameObject> objects = new List<GameObject>();
-    internal static List<(string name, Action build)> scenes = new List<(string name, Action build)>();
-    internal static int activeScene = -1;
+    internal static List<(string name, Action build)> scenes;
+    internal static int activeScene;
     internal static int queuedScene = -1;
-    static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
+    static readonly HashSet<GameObject> started = new HashSet<GameObject>();
     static readonly HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
-    // Takes the scenes in build order, each a name and the code that builds its objects, resets
-    // the clock and input, and builds scene 0.
+    // Takes the scenes in build order, each a name and the code that builds it, and builds scene 0.
     public static void Boot(IEnumerable<(string name, Action build)> buildOrder)
     {
         scenes = buildOrder.ToList();
         Time.timeScale = 1;
         Time.time = 0;
-        Input.Reset();
+        Time.frameCount = 0;
+        Input.axes.Clear();
+        Input.pressed.Clear();
+        Input.released.Clear();
         Build(0);
     }
 
@@ -37,7 +39,7 @@ public static class Engine
         }
     }
 
-    // One frame: a queued load, the clock and input, Start and Update, then trigger contacts.
+    // One frame: a queued load, the clock, Start and Update, then trigger contacts.
     public static void Step()
     {
         if (queuedScene >= 0)
@@ -46,17 +48,17 @@ public static class Engine
         }
         Time.deltaTime = FrameTime * Time.timeScale;
         Time.time += Time.deltaTime;
-        Input.BeginFrame();
-        foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
+        Time.frameCount++;
+        foreach (GameObject gameObject in ActiveObjects())
         {
-            if (started.Add(behaviour))
+            if (started.Add(gameObject))
             {
-                Send(behaviour, "Start");
+                Send(gameObject, "Start");
             }
         }
-        foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
+        foreach (GameObject gameObject in ActiveObjects())
         {
-            Send(behaviour, "Update");
+            Send(gameObject, "Update");
         }
         Contacts();
     }
@@ -69,17 +71,16 @@ public static class Engine
         started.Clear();
         contacts.Clear();
         scenes[index].build();
-        foreach (MonoBehaviour behaviour in Active<MonoBehaviour>())
+        foreach (GameObject gameObject in ActiveObjects())
         {
-            Send(behaviour, "Awake");
+            Send(gameObject, "Awake");
         }
     }
 
-    // The components of type T on the loaded scene's active objects.
-    internal static List<T> Active<T>()
-    {
-        return objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<T>().ToList();
-    }
+    static List<GameObject> ActiveObjects() => objects.Where(o => o.activeSelf).ToList();
+
+    // The components of type T on the active objects.
+    internal static List<T> Active<T>() => ActiveObjects().SelectMany(o => o.components).OfType<T>().ToList();
 
     // Two active colliders that start to overlap, one of them a trigger, make one contact.
     static void Contacts()
@@ -98,17 +99,9 @@ public static class Engine
                 else if (contacts.Add((a, b)))
                 {
                     // The trigger's own object hears of it first.
-                    if (!a.isTrigger)
-                    {
-                        (a, b) = (b, a);
-                    }
-                    foreach ((Collider2D self, Collider2D other) in new[] { (a, b), (b, a) })
-                    {
-                        foreach (MonoBehaviour behaviour in self.gameObject.components.OfType<MonoBehaviour>())
-                        {
-                            Send(behaviour, "OnTriggerEnter2D", other);
-                        }
-                    }
+                    (Collider2D first, Collider2D second) = a.isTrigger ? (a, b) : (b, a);
+                    Send(first.gameObject, "OnTriggerEnter2D", second);
+                    Send(second.gameObject, "OnTriggerEnter2D", first);
                 }
             }
         }
@@ -121,18 +114,21 @@ public static class Engine
         return Math.Abs(p.x - q.x) * 2 < a.size.x + b.size.x && Math.Abs(p.y - q.y) * 2 < a.size.y + b.size.y;
     }
 
-    // Calls a message by name, private or public. As in Unity, an exception is logged and the
-    // frame goes on.
-    static void Send(MonoBehaviour behaviour, string message, params object[] args)
+    // Calls a message by name, private or public, on each behaviour of the object. As in Unity, an
+    // exception is logged and the frame goes on.
+    static void Send(GameObject gameObject, string message, params object[] args)
     {
-        MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        try
+        foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>())
         {
-            method?.Invoke(behaviour, args);
-        }
-        catch (TargetInvocationException e)
-        {
-            Debug.LogError(e.InnerException);
+            MethodInfo method = behaviour.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            try
+            {
+                method?.Invoke(behaviour, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.LogError(e.InnerException);
+            }
         }
     }
 }

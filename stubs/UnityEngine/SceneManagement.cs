@@ -9,17 +9,9 @@ public struct Scene
 
 public static class SceneManager
 {
-    // Loads are queued: the next frame drops the old scene's objects and builds the new one.
-    public static void LoadScene(string sceneName)
-    {
-        int index = Engine.scenes.FindIndex(s => s.name == sceneName);
-        if (index < 0)
-        {
-            Debug.LogError("Scene '" + sceneName + "' is not in the build order");
-            return;
-        }
-        LoadScene(index);
-    }
+    // Loads are queued: the next frame drops the old scene's objects and builds the new one. A name
+    // that is not in the build order loads nothing.
+    public static void LoadScene(string sceneName) => LoadScene(Engine.scenes.FindIndex(s => s.name == sceneName));
 
     public static void LoadScene(int sceneBuildIndex) => Engine.queuedScene = sceneBuildIndex;
 
