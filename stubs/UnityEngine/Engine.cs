@@ -77,7 +77,7 @@ public static class Engine
         }
     }
 
-    static List<GameObject> ActiveObjects() => objects.Where(o => o.activeSelf).ToList();
+    internal static List<GameObject> ActiveObjects() => objects.Where(o => o.activeSelf).ToList();
 
     // The components of type T on the active objects.
     internal static List<T> Active<T>() => ActiveObjects().SelectMany(o => o.components).OfType<T>().ToList();

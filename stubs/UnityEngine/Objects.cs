@@ -39,10 +39,7 @@ public class GameObject : Object
 
     public void SetActive(bool value) => activeSelf = value;
 
-    public static GameObject FindGameObjectWithTag(string tag)
-    {
-        return Engine.objects.FirstOrDefault(o => o.activeSelf && o.tag == tag);
-    }
+    public static GameObject FindGameObjectWithTag(string tag) => Engine.ActiveObjects().FirstOrDefault(o => o.tag == tag);
 }
 
 public class Component : Object
