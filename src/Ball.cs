@@ -44,11 +44,13 @@ public class Ball : MonoBehaviour
 
         if (other.CompareTag("Player") && player != null)
         {
-            if (player.TotalHoldMouse > 0)
+            // Measured here, as Player's own callback on this contact may come after this one.
+            float holdTime = Time.time - player.HoldMouse;
+            if (holdTime > 0)
             {
                 // Direction comes from which button is still held at contact, so a release before
                 // the hit gives 0 and no new target.
-                int index = Target(player.LeftOrRight(), player.TotalHoldMouse, currentTarget);
+                int index = Target(player.LeftOrRight(), holdTime, currentTarget);
                 if (index >= 0)
                 {
                     currentTarget = BotPoints[index];

@@ -49,7 +49,7 @@ public class Player : MonoBehaviour
         else if (Input.GetMouseButtonUp(0) && l_isHolding)
         {
             l_isHolding = false;
-            player.isTrigger = false;
+            player.isTrigger = r_isHolding;
             // Time held from press to release. A hit during the hold overwrites this with the time
             // held so far.
             TotalHoldMouse = Time.time - HoldMouse;
@@ -67,7 +67,7 @@ public class Player : MonoBehaviour
         else if (Input.GetMouseButtonUp(1) && r_isHolding)
         {
             r_isHolding = false;
-            player.isTrigger = false;
+            player.isTrigger = l_isHolding;
             TotalHoldMouse = Time.time - HoldMouse;
             Debug.Log("Thời gian giữ chuột: " + TotalHoldMouse + " giây.");
         }
@@ -95,8 +95,7 @@ public class Player : MonoBehaviour
         {
             if (r_isHolding || l_isHolding)
             {
-                // Sets the hold time when the ball touches, before Ball reads it on the same
-                // contact.
+                // Sets the hold time when the ball touches.
                 TotalHoldMouse = Time.time - HoldMouse;
                 Debug.Log("Va chạm với bóng, thời gian giữ chuột: " + TotalHoldMouse + " giây.");
             }
