@@ -20,10 +20,10 @@ public class Music : MonoBehaviour
         musicAudioSource.Play();
     }
 
-    public void PlaySFX(AudioClip a)
+    public void PlaySFX(AudioClip clip)
     {
-        vfxAudioSource.clip = a;
+        vfxAudioSource.clip = clip;
         // PlayOneShot lets clips overlap, so a new effect does not cut off the one before it.
-        vfxAudioSource.PlayOneShot(a);
+        vfxAudioSource.PlayOneShot(clip);
     }
 }
